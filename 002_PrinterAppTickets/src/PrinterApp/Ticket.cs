@@ -1,4 +1,5 @@
 using Accessories.enumerator;
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Printing;
@@ -65,7 +66,7 @@ namespace PrinterApp
             sIzquierda = sIzquierda ?? "";
             sDerecha = sDerecha ?? "";
             int iLibre = Ancho - sDerecha.Length - 1;
-            if (sIzquierda.Length > iLibre) sIzquierda = sIzquierda.Substring(0, System.Math.Max(0, iLibre));
+            if (sIzquierda.Length > iLibre) sIzquierda = sIzquierda.Substring(0, Math.Max(0, iLibre));
             Agrega(sIzquierda.PadRight(Ancho - sDerecha.Length) + sDerecha);
         }
 
@@ -97,7 +98,9 @@ namespace PrinterApp
                 pd.DocumentName = "Ticket " + sImpresora;
                 pd.PrintPage += (sender, e) =>
                 {
-                    float x = e.MarginBounds.Left, y = e.MarginBounds.Top;
+                    // Drawn in points: the margins, in hundredths of an inch, are converted.
+                    e.Graphics.PageUnit = GraphicsUnit.Point;
+                    float x = e.MarginBounds.Left * 0.72f, y = e.MarginBounds.Top * 0.72f, fin = e.MarginBounds.Bottom * 0.72f - 14;
                     if (bLogo)
                     {
                         using (Image logo = Image.FromFile(ImagePath))
@@ -120,13 +123,13 @@ namespace PrinterApp
                             e.Graphics.DrawString(l.Texto, font, Brushes.Black, x, y);
                             y += font.GetHeight(e.Graphics);
                         }
-                        if (y > e.MarginBounds.Bottom - 20 && i < lineas.Count) { e.HasMorePages = true; return; }
+                        if (y > fin && i < lineas.Count) { e.HasMorePages = true; return; }
                     }
                     if (bQR)
                     {
                         var writer = new BarcodeWriter { Format = BarcodeFormat.QR_CODE, Options = new EncodingOptions { Width = 150, Height = 150, Margin = 1 } };
                         using (Bitmap qr = writer.Write(PrintQR))
-                            e.Graphics.DrawImage(qr, x + (e.MarginBounds.Width - qr.Width) / 2, y, qr.Width, qr.Height);
+                            e.Graphics.DrawImage(qr, x + (e.MarginBounds.Width * 0.72f - qr.Width) / 2, y, qr.Width, qr.Height);
                     }
                 };
                 pd.Print();
@@ -141,7 +144,7 @@ namespace PrinterApp
         /// <summary>Splits text at spaces into pieces of at most 40 characters.</summary>
         private static IEnumerable<string> Partir(string sTexto)
         {
-            string resto = (sTexto ?? "").Trim();
+            string resto = (sTexto ?? "").TrimEnd();
             while (resto.Length > Ancho)
             {
                 int corte = resto.LastIndexOf(' ', Ancho);
