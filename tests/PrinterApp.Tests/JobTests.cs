@@ -147,7 +147,7 @@ namespace PrinterApp.Tests
         [Fact]
         public void LaunchWithoutLinkEndsQuietly()
         {
-            using (var p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono", $"\"{Exe}\"") { UseShellExecute = false }))
+            using (var p = Start())
             {
                 Assert.True(p.WaitForExit(60000));
                 Assert.Equal(0, p.ExitCode);

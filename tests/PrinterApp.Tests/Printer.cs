@@ -25,7 +25,7 @@ namespace PrinterApp.Tests
     {
         public const string Ruc = "20123456789";
         // The build's copy, not the test runner's shadow copy, which lacks the program's libraries.
-        public static readonly string Exe = new Uri(typeof(PrinterApp.Tickets.Imprimir).Assembly.CodeBase).LocalPath;
+        static readonly string Exe = new Uri(typeof(PrinterApp.Tickets.Imprimir).Assembly.CodeBase).LocalPath;
         static readonly string PdfDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
 
         /// <summary>The link of the fields: "printer:" and the Base64 of the fields joined by '|'.</summary>
@@ -36,21 +36,18 @@ namespace PrinterApp.Tests
             return link;
         }
 
-        public static Process Start(string link)
+        /// <summary>Starts the program under Mono with the given arguments (none, or the link).</summary>
+        public static Process Start(params string[] args)
         {
-            return Process.Start(new ProcessStartInfo("mono", $"\"{Exe}\" \"{link}\"") { UseShellExecute = false });
+            string arguments = string.Join(" ", new[] { Exe }.Concat(args).Select(a => $"\"{a}\""));
+            return Process.Start(new ProcessStartInfo("mono", arguments) { UseShellExecute = false });
         }
 
         /// <summary>Runs the program to its end and returns the tickets it printed, in order.</summary>
         public static List<Printed> Print(params object[] fields)
         {
-            return Run(Link(fields));
-        }
-
-        public static List<Printed> Run(string link)
-        {
-            int before = Jobs().Keys.DefaultIfEmpty(0).Max();
-            using (var p = Start(link))
+            int before = LastJob();
+            using (var p = Start(Link(fields)))
             {
                 Assert.True(p.WaitForExit(120000), "the program did not end");
                 Assert.Equal(0, p.ExitCode);
@@ -65,11 +62,16 @@ namespace PrinterApp.Tests
             return Jobs().Where(j => j.Key > after).OrderBy(j => j.Key).Select(j =>
             {
                 string pdf = null;
-                for (int i = 0; i < 60 && pdf == null; i++, Thread.Sleep(pdf == null ? 500 : 0))
-                    pdf = Directory.Exists(PdfDir) ? Directory.GetFiles(PdfDir, "*job_" + j.Key + ".pdf").FirstOrDefault() : null;
+                for (int i = 0; i < 60 && (pdf = FindPdf(j.Key)) == null; i++) Thread.Sleep(500);
                 Assert.NotNull(pdf);
                 return new Printed { Queue = j.Value, Pdf = pdf, Text = Tool("pdftotext", $"-layout \"{pdf}\" -") };
             }).ToList();
+        }
+
+        /// <summary>The cups-pdf file of a job, whose name ends with its job number, or null while there is none.</summary>
+        static string FindPdf(int job)
+        {
+            return Directory.Exists(PdfDir) ? Directory.GetFiles(PdfDir, "*job_" + job + ".pdf").FirstOrDefault() : null;
         }
 
         public static int LastJob()
