@@ -26,7 +26,9 @@ INSERT INTO venta VALUES
     (2, 1, 1, 1, 1, 2, 1, 'F001', '00000001', '2026-12-01', '13:20', '6', '20987654321', 'DISTRIBUIDORA ANDINA S.A.', 'AV. ARGENTINA 900', 'Hk2mN5pQ8rS1tU4vW7xY0zA3bC=', 4.58, 30.00, 2, false),
     (3, 1, 1, 12, 1, 2, 1, 'T001', '00000001', '2026-12-01', '13:40', '', '', '', '', '', 1.22, 8.00, 1, false),
     (4, 1, 1, 3, 1, 2, 1, 'B001', '00000002', '2026-12-01', '14:00', '', '', '', '', '', 3.81, 25.00, 1, true);
-INSERT INTO detalle_venta VALUES (1, 1, 1, 2, 25.00), (2, 1, 2, 1, 8.00), (3, 2, 3, 1, 30.00), (4, 3, 2, 1, 8.00), (5, 4, 1, 1, 25.00);
+-- The next day: a nota de venta with a client name but no document number, and no cashier or seller.
+INSERT INTO venta VALUES (5, 1, 1, 12, NULL, NULL, 1, 'T001', '00000002', '2026-12-02', '09:00', '', NULL, 'CLIENTE VARIOS', '', '', 1.22, 8.00, 1, false);
+INSERT INTO detalle_venta VALUES (1, 1, 1, 2, 25.00), (2, 1, 2, 1, 8.00), (3, 2, 3, 1, 30.00), (4, 3, 2, 1, 8.00), (5, 4, 1, 1, 25.00), (6, 5, 2, 1, 8.00);
 INSERT INTO movimiento_caja VALUES
     (1, 1, 1, 1, 1, 1, '2026-12-01', 'APERTURA DE CAJA', 100.00),
     (2, 1, 1, 1, 1, 2, '2026-12-01', 'INGRESO VUELTO', 20.00),

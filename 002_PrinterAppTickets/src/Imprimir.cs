@@ -69,7 +69,7 @@ namespace PrinterApp.Tickets
             oTicket.TextoIzquierda("Mesero    : " + Pedido.ApellidosNombres);
             oTicket.TextoIzquierda("Cliente   : " + Pedido.Ane_NroDocumento);
             oTicket.TextoIzquierda("Descuento : ");
-            oTicket.TextoIzquierda("T/Cambio  : " + Pedido.Orpe_NroCorrelativo);
+            oTicket.TextoIzquierda("T/Cambio  : ");
             oTicket.TextoIzquierda("Piso      : " + Pedido.sNroPiso);
             oTicket.TextoIzquierda("Mesa(s)   : " + Pedido.sNroMesas);
             oTicket.lineasGuio();
@@ -207,16 +207,16 @@ namespace PrinterApp.Tickets
 
             EmpleadoBE oEmpleadoBE = EmpleadoBE.Instance;
             // Cashier and seller are looked up within the given company. When a lookup finds
-            // nothing, that line is simply left off the ticket.
+            // nothing, or the sale has no id for it, that line is simply left off the ticket.
             Empleado_View oCajero = oEmpleadoBE.SearchById(new Empleado_View()
             {
-                ID = oDocumento.Id_Empleado.Value,
+                ID = oDocumento.Id_Empleado.GetValueOrDefault(),
                 Id_Empresa = oCompany.ID
             }, ref oResultBE).FirstOrDefault();
 
             Empleado_View oVendedor = oEmpleadoBE.SearchById(new Empleado_View()
             {
-                ID = oDocumento.Id_Vendedor.Value,
+                ID = oDocumento.Id_Vendedor.GetValueOrDefault(),
                 Id_Empresa = oCompany.ID
             }, ref oResultBE).FirstOrDefault();
 
@@ -246,7 +246,7 @@ namespace PrinterApp.Tickets
                 oTicket.lineasGuio();
                 // A client document of exactly 8 characters after trimming is labelled D.N.I.; any
                 // other length, including empty, is labelled R.U.C.
-                string Tipo = oDocumento.Vent_RucCliente.Trim().Length == 8 ? "D.N.I." : "R.U.C.";
+                string Tipo = (oDocumento.Vent_RucCliente ?? "").Trim().Length == 8 ? "D.N.I." : "R.U.C.";
                 oTicket.TextoIzquierda(Tipo + " : " + oDocumento.Vent_RucCliente); ;
                 oTicket.TextoIzquierda(string.Format("Razón social   : {0}", oDocumento.Vent_Descripcion));
                 oTicket.TextoIzquierda(string.Format("Direccion      : {0}", oDocumento.Vent_Direccion));
@@ -584,8 +584,9 @@ namespace PrinterApp.Tickets
 
             var bb = Encoding.GetEncoding("ISO-8859-1").GetBytes(dd);
             pdf417.Text = bb;
-            // A new Bitmap copy is returned. The intermediate drawing image is not disposed here.
-            Bitmap bm = new Bitmap(pdf417.CreateDrawingImage(Color.Black, Color.White));
+            // A new Bitmap copy is returned and the intermediate drawing image disposed.
+            Bitmap bm;
+            using (Image image = pdf417.CreateDrawingImage(Color.Black, Color.White)) bm = new Bitmap(image);
 
             return bm;
         }

@@ -33,10 +33,12 @@ namespace PrinterApp.Tickets
             }
 
             GlobalVariables.IsWeb = false;
-            // Drops the first 8 characters (the link's scheme prefix) and every '/', then
+            // Drops the first 8 characters (the link's scheme prefix) and the '/' around the rest, then
             // Base64-decodes to UTF-8 and splits on '|'. Field 0 is the process type, 1 an id, 2
             // the company RUC, 3 the user name; the rest depend on the type.
-            string[] sArgs = Descomprimir(args[0].Substring(8).Replace("/", "")).Split(new char[] { '|' });
+            string[] sArgs = Descomprimir(args[0].Substring(8).Trim('/')).Split(new char[] { '|' });
+            // A link that does not decode (its error already shown) ends the program here.
+            if (sArgs.Length < 4) return;
             // The RUC selects the database entry; its connection settings must be assigned to
             // SqlHelper before any company lookup, since those queries run against that database.
             DataBaseDto oDataBaseSelectedDto = DataBasesBE.Instance.Search(sArgs[2], ref oResultBE).FirstOrDefault();
@@ -149,7 +151,7 @@ namespace PrinterApp.Tickets
             catch (Exception ex)
             {
                 // On bad Base64 the error is shown and an empty string returned, so the split
-                // gives a single field and reading field 2 in Main then throws.
+                // gives a single field and Main ends.
                 MessageBox.Show(ex.Message+"\n"+ex.StackTrace);
                 return ("");
             }

@@ -56,10 +56,13 @@ namespace PrinterApp.Tests
         [Fact]
         public void PreCuentaListsTheOrderWithItsWaiterAndTotal()
         {
-            var t = Assert.Single(Print(2, 1, Ruc, "admin", 2, "CAJA80"));
+            // The user "caja?" puts a '/' in the link's Base64.
+            Assert.Contains("/", Link(2, 1, Ruc, "caja?", 2, "CAJA80"));
+            var t = Assert.Single(Print(2, 1, Ruc, "caja?", 2, "CAJA80"));
             Assert.Equal("CAJA80", t.Queue);
             Assert.Contains("RESTAURANTE EL BUEN SABOR S.A.C.", t.Text);
             Assert.Contains("PRE-CUENTA", t.Text);
+            Assert.Contains("Caja      : caja?", t.Text);
             Assert.Contains("Mesero    : PEREZ GOMEZ, JUAN", t.Text);
             Assert.Matches(@"2\s+LOMO SALTADO\s+25\.00\s+50\.00", t.Text);
             Assert.Matches(@"TOTAL\s+88\.00", t.Text);
@@ -95,6 +98,17 @@ namespace PrinterApp.Tests
             var t = Assert.Single(Print(3, 3, Ruc, "admin"));
             Assert.Contains("T001-00000001", t.Text);
             Assert.DoesNotContain("D U P L I C A D O", t.Text);
+        }
+
+        [Fact]
+        public void SaleWithoutClientDocumentCashierOrSellerLeavesThoseOut()
+        {
+            var t = Assert.Single(Print(3, 5, Ruc, "admin"));
+            Assert.Contains("T001-00000002", t.Text);
+            Assert.Contains("R.U.C. :", t.Text);
+            Assert.Contains("CLIENTE VARIOS", t.Text);
+            Assert.DoesNotContain("Cajero", t.Text);
+            Assert.DoesNotContain("Vendedor", t.Text);
         }
 
         [Fact]

@@ -31,9 +31,7 @@ namespace PrinterApp.Tests
         /// <summary>The link of the fields: "printer:" and the Base64 of the fields joined by '|'.</summary>
         public static string Link(params object[] fields)
         {
-            string link = "printer:" + Convert.ToBase64String(Encoding.UTF8.GetBytes(string.Join("|", fields)));
-            Assert.DoesNotContain("/", link); // the program drops every '/' of its link
-            return link;
+            return "printer:" + Convert.ToBase64String(Encoding.UTF8.GetBytes(string.Join("|", fields)));
         }
 
         /// <summary>Starts the program under Mono with the given arguments (none, or the link).</summary>
