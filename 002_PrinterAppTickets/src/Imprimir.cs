@@ -138,13 +138,13 @@ namespace PrinterApp.Tickets
                     {
                         if (oImp.Imp_IsAndroid == 0)
                         {
-                            if (Impresora.Instatnce.PrinterOnline(oImp.Imp_Ruta))
+                            if (Impresora.Instance.PrinterOnline(oImp.Imp_Ruta))
                                 oTicket = new Ticket(oImp.Id_TipoImpresora, oImp.Imp_Ruta);
                         }
                     }
                     else
                         if (!oParameter.NameImpresora.Equals(""))
-                        if (Impresora.Instatnce.PrinterOnline(oParameter.NameImpresora))
+                        if (Impresora.Instance.PrinterOnline(oParameter.NameImpresora))
                         {
                             oTicket = new Ticket(oParameter.Id_TipoImpresora, oParameter.NameImpresora);
                         }
@@ -203,7 +203,7 @@ namespace PrinterApp.Tickets
             // Serie and printer checks run after the terminal lookup, so a missing series or an
             // offline printer exits quietly with nothing printed.
             if (oSerie == null) return;
-            if (!Impresora.Instatnce.PrinterOnline(oSerie.Ser_RutaImpresora)) return;
+            if (!Impresora.Instance.PrinterOnline(oSerie.Ser_RutaImpresora)) return;
 
             EmpleadoBE oEmpleadoBE = EmpleadoBE.Instance;
             // Cashier and seller are looked up within the given company. When a lookup finds
@@ -376,7 +376,7 @@ namespace PrinterApp.Tickets
             lEnum.Add(new Item_View() { Nombre = "RESUMEN BOLETAS X", Codigo = (int)Enum_Documentos_SUNAT.BOLETA });
             lEnum.Add(new Item_View() { Nombre = "RESUMEN FACTURAS X", Codigo = (int)Enum_Documentos_SUNAT.FACTURA });
 
-            if (!Impresora.Instatnce.PrinterOnline(oParameter.NameImpresora)) return;
+            if (!Impresora.Instance.PrinterOnline(oParameter.NameImpresora)) return;
             Ticket oTicket = new Ticket(oParameter.Id_TipoImpresora, oParameter.NameImpresora);
             // A query mode of 1 marks a reprint, so the duplicate banner goes above the company
             // header.
@@ -520,7 +520,7 @@ namespace PrinterApp.Tickets
 
             // Cash count, deleted items and price changes are filtered by terminal, date and shift
             // only, not by seller.
-            List<Arqueo_Caja> lArqueoCaja = CierreTurnoBE.Instance.ArqueCajaByTerminal(new FilterCierreTurno { Id_Terminal = oTerminal.ID, FechaTurno = sFecha
+            List<Arqueo_Caja> lArqueoCaja = CierreTurnoBE.Instance.ArqueoCajaByTerminal(new FilterCierreTurno { Id_Terminal = oTerminal.ID, FechaTurno = sFecha
                 ,Id_Turno = iTurno }, ref oResultBE);
             if (lArqueoCaja.Count > 0)
             {

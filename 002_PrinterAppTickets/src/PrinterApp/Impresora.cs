@@ -7,7 +7,7 @@ namespace PrinterApp
     public class Impresora
     {
         private static readonly Lazy<Impresora> lazy = new Lazy<Impresora>(() => new Impresora());
-        public static Impresora Instatnce { get { return lazy.Value; } }
+        public static Impresora Instance { get { return lazy.Value; } }
         private Impresora() { }
 
         /// <summary>True when a printer of that name is installed.</summary>

@@ -74,7 +74,7 @@ namespace Business.Components
         }
 
         /// <summary>The cash count by denomination, largest first.</summary>
-        public List<Arqueo_Caja> ArqueCajaByTerminal(FilterCierreTurno oFiltro, ref ResultBE oResult)
+        public List<Arqueo_Caja> ArqueoCajaByTerminal(FilterCierreTurno oFiltro, ref ResultBE oResult)
         {
             return SqlHelper.Lista<Arqueo_Caja>("SELECT denominacion, cantidad FROM arqueo_caja WHERE id_terminal = @p0 AND fecha = CAST(@p1 AS date) " +
                 "AND id_turno = @p2 ORDER BY denominacion DESC", ref oResult, oFiltro.Id_Terminal, oFiltro.FechaTurno, oFiltro.Id_Turno);
