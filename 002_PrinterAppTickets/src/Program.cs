@@ -54,7 +54,7 @@ namespace PrinterApp.Tickets
                 {
                     ConfigVentasDto oConfigVentasDto = ConfigVentasBE.Instance.Search(oEmpresaSelected_View.ID, ref oResultBE).FirstOrDefault();
                     ConfigAlmacenDto oConfigAlmacenDto = ConfigAlmacenBE.Instance.Search(oEmpresaSelected_View.ID, ref oResultBE).FirstOrDefault();
-                    GlobalVariables.UserName = Convert.ToString(sArgs[3]);
+                    GlobalVariables.UserName = sArgs[3];
 
                     // Types outside 1 to 4 fall through and the program ends having printed
                     // nothing.
@@ -63,7 +63,7 @@ namespace PrinterApp.Tickets
                         case 1:
                             ParameterAmbrosiaDto oParameterAmbrosiaDto = new ParameterAmbrosiaDto {
                                 Id_TipoImpresora = Convert.ToInt32(sArgs[4]),
-                                NameImpresora = Convert.ToString(sArgs[5])
+                                NameImpresora = sArgs[5]
                             };
 
                             // A positive id prints the stored comanda; -1 reads a serialized
@@ -81,7 +81,7 @@ namespace PrinterApp.Tickets
                             }
                             else if (id == -1)
                             {
-                                var comanda = JsonConvert.DeserializeObject<Comandas_View>(Convert.ToString(sArgs[6]));
+                                var comanda = JsonConvert.DeserializeObject<Comandas_View>(sArgs[6]);
                                 Imprimir.Instance.Imprimir_Comanda(comanda, oParameterAmbrosiaDto, oConfigVentasDto, oConfigAlmacenDto);
                             }
                             else if (id == -2)
@@ -97,7 +97,7 @@ namespace PrinterApp.Tickets
                         case 2:
                             ParameterAmbrosiaDto oParameterAmbrosiaDtoo = new ParameterAmbrosiaDto {
                                 Id_TipoImpresora = Convert.ToInt32(sArgs[4]),
-                                NameImpresora = Convert.ToString(sArgs[5])
+                                NameImpresora = sArgs[5]
                             };
 
                             int idPreCuenta = Convert.ToInt32(sArgs[1]);
@@ -120,18 +120,18 @@ namespace PrinterApp.Tickets
                             // The closing report reads fields 1 and 4 to 11, so the decoded link
                             // needs at least 12 fields; the printer type and name sit at 10 and 11
                             // here, not 4 and 5 as for types 1 and 2.
-                            int idCuadre = Convert.ToInt32(sArgs[1]);
-                            int id_impresoraCierre = Convert.ToInt32(sArgs[4]);
-                            int id_idUsuario = Convert.ToInt32(sArgs[5]);
-                            string usuario = Convert.ToString(sArgs[6]);
-                            int id_tipocierre = Convert.ToInt32(sArgs[7]);
-                            string comentario = Convert.ToString(sArgs[8]);
-                            string comentario2 =Convert.ToString(sArgs[9]);
+                            int consulta = Convert.ToInt32(sArgs[1]);
+                            int idTurno = Convert.ToInt32(sArgs[4]);
+                            int idTerminal = Convert.ToInt32(sArgs[5]);
+                            string fecha = sArgs[6];
+                            int idVendedor = Convert.ToInt32(sArgs[7]);
+                            string serieDocumento = sArgs[8];
+                            string codTurno = sArgs[9];
                             ParameterAmbrosiaDto oParameterAmbrosiaDtoo1 = new ParameterAmbrosiaDto {
                                 Id_TipoImpresora = Convert.ToInt32(sArgs[10]),
-                                NameImpresora = Convert.ToString(sArgs[11])
+                                NameImpresora = sArgs[11]
                             };
-                            Imprimir.Instance.Imprimir_CierreTurno(idCuadre, id_impresoraCierre, id_idUsuario, usuario, id_tipocierre, comentario, comentario2, oEmpresaSelected_View, oConfigVentasDto, oConfigAlmacenDto, oParameterAmbrosiaDtoo1);
+                            Imprimir.Instance.Imprimir_CierreTurno(consulta, idTurno, idTerminal, fecha, idVendedor, serieDocumento, codTurno, oEmpresaSelected_View, oConfigVentasDto, oConfigAlmacenDto, oParameterAmbrosiaDtoo1);
                             break;
                     }
                 }
@@ -153,7 +153,7 @@ namespace PrinterApp.Tickets
                 // On bad Base64 the error is shown and an empty string returned, so the split
                 // gives a single field and Main ends.
                 MessageBox.Show(ex.Message+"\n"+ex.StackTrace);
-                return ("");
+                return "";
             }
         }
     }
