@@ -40,10 +40,9 @@ namespace PrinterApp.Tickets
         public void Imprimir_PreCuenta(Empresa_View oCompany, int Id_Pedido, ParameterAmbrosiaDto oParameter, ConfigVentasDto oConfigVentas, ConfigAlmacenDto oConfigAlmacen)
         {
             OrdenPedidoBE oOrdenPedidoBE = OrdenPedidoBE.Instance;
-            int HayMozoAsignado;
             var Pedido = oOrdenPedidoBE.SearchById(Id_Pedido, ref oResultBE).FirstOrDefault();
             if (Pedido == null) return;
-            HayMozoAsignado = Pedido.Id_Empleado ?? 0;
+            int HayMozoAsignado = Pedido.Id_Empleado ?? 0;
             // A pre-bill prints only for an order with a waiter assigned (null is treated as 0)
             // and a configured printer name. Otherwise it returns without printing.
             if (HayMozoAsignado <= 0 || oParameter.NameImpresora.Equals(""))
@@ -55,8 +54,7 @@ namespace PrinterApp.Tickets
             // working directory, not the executable folder.
             if (oParameter.Id_TipoImpresora == (int)Enum_TipoImpresora.POS_80mm_Bitmap)
             {
-                string printImage = Environment.CurrentDirectory + @"\LOGO_TICKET.bmp";
-                oTicket.ImagePath = printImage;
+                oTicket.ImagePath = Environment.CurrentDirectory + @"\LOGO_TICKET.bmp";
             }
 
             General.Processes.Imprimir.Instance.Crear_Encabezado(oCompany, oTicket, null, oConfigVentas);
@@ -173,8 +171,8 @@ namespace PrinterApp.Tickets
                         }
                         oTicket.lineasGuio();
                         oTicket.NewLine();
-                        oTicket.TextoCentro("Trabajador : " + string.Format("{0}", oC.Mozo), false, false);
-                        oTicket.TextoCentro("Usuario : " + string.Format("{0}", GlobalVariables.UserName), false, false);
+                        oTicket.TextoCentro("Trabajador : " + oC.Mozo, false, false);
+                        oTicket.TextoCentro("Usuario : " + GlobalVariables.UserName, false, false);
                         oTicket.NewLine();
                         oTicket.NewLine();
                         oTicket.NewLine();
@@ -225,8 +223,7 @@ namespace PrinterApp.Tickets
             Ticket oTicket = new Ticket(oTerminal.Id_TipoImpresora, oSerie.Ser_RutaImpresora);
             if (oTerminal.Id_TipoImpresora == (int)Enum_TipoImpresora.POS_80mm_Bitmap)
             {
-                string printImage = Environment.CurrentDirectory + @"\LOGO_TICKET.bmp";
-                oTicket.ImagePath = printImage;
+                oTicket.ImagePath = Environment.CurrentDirectory + @"\LOGO_TICKET.bmp";
             }
             General.Processes.Imprimir.Instance.Crear_Encabezado(oCompany, oTicket, new Sede_View()
             {
@@ -247,7 +244,7 @@ namespace PrinterApp.Tickets
                 // A client document of exactly 8 characters after trimming is labelled D.N.I.; any
                 // other length, including empty, is labelled R.U.C.
                 string Tipo = (oDocumento.Vent_RucCliente ?? "").Trim().Length == 8 ? "D.N.I." : "R.U.C.";
-                oTicket.TextoIzquierda(Tipo + " : " + oDocumento.Vent_RucCliente); ;
+                oTicket.TextoIzquierda(Tipo + " : " + oDocumento.Vent_RucCliente);
                 oTicket.TextoIzquierda(string.Format("Razón social   : {0}", oDocumento.Vent_Descripcion));
                 oTicket.TextoIzquierda(string.Format("Direccion      : {0}", oDocumento.Vent_Direccion));
                 oTicket.lineasGuio();
@@ -274,8 +271,6 @@ namespace PrinterApp.Tickets
             oTicket.NewLine();
 
 
-            string documentoFirmado = "";
-
             if (!string.IsNullOrEmpty(oDocumento.Vent_ResumenFirma))
             {
                 oTicket.TextoCentro(oDocumento.Vent_ResumenFirma, false, false);
@@ -298,10 +293,8 @@ namespace PrinterApp.Tickets
                     // as "1,234.50" under a culture with comma group separators. The other fields
                     // are concatenated with their default ToString. Field order and separators
                     // must stay as they are for whatever reads the code.
-                    string Comprobante = oCompany.Emp_Ruc + "|" + "6" + "|" + oDocumento.Vent_Serie + "|" + oDocumento.Vent_Correlativo + "|" + oDocumento.Vent_Igv + "|" + 
+                    oTicket.PrintQR = oCompany.Emp_Ruc + "|" + "6" + "|" + oDocumento.Vent_Serie + "|" + oDocumento.Vent_Correlativo + "|" + oDocumento.Vent_Igv + "|" + 
                         oDocumento.Vent_Total?.ToString("N2") + "|" + oDocumento.Vent_FechaDoc + "|" + oDocumento.Vent_TipoDoc + "|" + oDocumento.Vent_RucCliente + "|";
-                    documentoFirmado = Comprobante;
-                    oTicket.PrintQR = documentoFirmado;
                 }
 
             }
@@ -326,7 +319,7 @@ namespace PrinterApp.Tickets
             // The duplicate prints only when the configured duplicate mode equals the TICKET sale
             // type and the document itself is not a TICKET. It is a fresh Ticket on the same
             // printer, with no company header or logo.
-            if (oConfigVentas.Config_PrintDuplicate == (short)(enumTiposVenta.TICKET))
+            if (oConfigVentas.Config_PrintDuplicate == (short)enumTiposVenta.TICKET)
             {
                 if (oDocumento.Id_TipoDocumento != (int)Enum_Documentos_SUNAT.TICKET)
                 {
@@ -461,7 +454,7 @@ namespace PrinterApp.Tickets
             // Cash movements are filtered by terminal, branch and currency for the single shift
             // date, with the opening type as the filter.
             MovimientosCajaBE moviCajaBE = MovimientosCajaBE.Instance;
-            var lMoviCaja = moviCajaBE.Search(new Business.Entities.Views.MovimientosCaja_View()
+            var lMoviCaja = moviCajaBE.Search(new MovimientosCaja_View()
             {
                 Id_Sede = oTerminal.Id_Sede,
                 Tipo = (int)Enum_MovCaja.APERTURA,
@@ -572,7 +565,7 @@ namespace PrinterApp.Tickets
         /// Renders text as a PDF417 barcode bitmap. The text is encoded as ISO-8859-1, so
         /// characters outside that set are not kept as written.
         /// </summary>
-        public Bitmap Creapdf417(string dd)
+        public Bitmap Creapdf417(string texto)
         {
 
             BarcodePDF417 pdf417 = new BarcodePDF417();
@@ -582,13 +575,9 @@ namespace PrinterApp.Tickets
             pdf417.ErrorLevel = 8;//Nivel de Correccion
             pdf417.Options = BarcodePDF417.PDF417_FORCE_BINARY;
 
-            var bb = Encoding.GetEncoding("ISO-8859-1").GetBytes(dd);
-            pdf417.Text = bb;
+            pdf417.Text = Encoding.GetEncoding("ISO-8859-1").GetBytes(texto);
             // A new Bitmap copy is returned and the intermediate drawing image disposed.
-            Bitmap bm;
-            using (Image image = pdf417.CreateDrawingImage(Color.Black, Color.White)) bm = new Bitmap(image);
-
-            return bm;
+            using (Image image = pdf417.CreateDrawingImage(Color.Black, Color.White)) return new Bitmap(image);
         }
 
 
