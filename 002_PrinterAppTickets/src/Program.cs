@@ -36,7 +36,7 @@ namespace PrinterApp.Tickets
             // Drops the first 8 characters (the link's scheme prefix) and the '/' around the rest, then
             // Base64-decodes to UTF-8 and splits on '|'. Field 0 is the process type, 1 an id, 2
             // the company RUC, 3 the user name; the rest depend on the type.
-            string[] sArgs = Descomprimir(args[0].Substring(8).Trim('/')).Split(new char[] { '|' });
+            string[] sArgs = DecodificarBase64(args[0].Substring(8).Trim('/')).Split(new char[] { '|' });
             // A link that does not decode (its error already shown) ends the program here.
             if (sArgs.Length < 4) return;
             // The RUC selects the database entry; its connection settings must be assigned to
@@ -139,9 +139,9 @@ namespace PrinterApp.Tickets
         }
     
         /// <summary>
-        /// Base64 decoding only, despite the name; nothing is decompressed.
+        /// Decodes the Base64 text to UTF-8.
         /// </summary>
-        private static string Descomprimir(string texto)
+        private static string DecodificarBase64(string texto)
         {
             try
             {
