@@ -95,7 +95,7 @@ namespace PrinterApp.Tickets
                         break;
 
                         case 2:
-                            ParameterAmbrosiaDto oParameterAmbrosiaDtoo = new ParameterAmbrosiaDto {
+                            ParameterAmbrosiaDto oParameterAmbrosiaDtoPreCuenta = new ParameterAmbrosiaDto {
                                 Id_TipoImpresora = Convert.ToInt32(sArgs[4]),
                                 NameImpresora = sArgs[5]
                             };
@@ -104,7 +104,7 @@ namespace PrinterApp.Tickets
                             // Zero or negative ids skip printing.
                             if (idPreCuenta > 0)
                             {
-                                Imprimir.Instance.Imprimir_PreCuenta(oEmpresaSelected_View, idPreCuenta, oParameterAmbrosiaDtoo, oConfigVentasDto, oConfigAlmacenDto);
+                                Imprimir.Instance.Imprimir_PreCuenta(oEmpresaSelected_View, idPreCuenta, oParameterAmbrosiaDtoPreCuenta, oConfigVentasDto, oConfigAlmacenDto);
                             }
                             break;
 
@@ -127,11 +127,11 @@ namespace PrinterApp.Tickets
                             int idVendedor = Convert.ToInt32(sArgs[7]);
                             string serieDocumento = sArgs[8];
                             string codTurno = sArgs[9];
-                            ParameterAmbrosiaDto oParameterAmbrosiaDtoo1 = new ParameterAmbrosiaDto {
+                            ParameterAmbrosiaDto oParameterAmbrosiaDtoCierre = new ParameterAmbrosiaDto {
                                 Id_TipoImpresora = Convert.ToInt32(sArgs[10]),
                                 NameImpresora = sArgs[11]
                             };
-                            Imprimir.Instance.Imprimir_CierreTurno(consulta, idTurno, idTerminal, fecha, idVendedor, serieDocumento, codTurno, oEmpresaSelected_View, oConfigVentasDto, oConfigAlmacenDto, oParameterAmbrosiaDtoo1);
+                            Imprimir.Instance.Imprimir_CierreTurno(consulta, idTurno, idTerminal, fecha, idVendedor, serieDocumento, codTurno, oEmpresaSelected_View, oConfigVentasDto, oConfigAlmacenDto, oParameterAmbrosiaDtoCierre);
                             break;
                     }
                 }
